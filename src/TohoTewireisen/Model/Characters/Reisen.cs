@@ -1,0 +1,190 @@
+using System;
+using System.Windows;
+using System.Windows.Input;
+using GameHelper;
+using TohoTewireisen.Model;
+
+namespace TohoTewireisen.Model.Characters
+{
+    public class Reisen : BaseObject
+    {
+        public KeyHandler keyHandler;
+
+        bool isJumping = false;
+        int nextJump = 0;
+        /// <summary>
+        /// Height offsets per jump frame, rising to 70 and back to 0 over 23 frames.
+        /// </summary>
+        static double[] jumpPosArray = { 0,10,20,30,40,45,50,55,60,65,67,70,67,65,60,55,50,45,40,30,20,10,0 };
+        public double JunpPos;
+        public GameHelper.Collisions.CollisionRect collisionTewi;
+
+        const double slowSpeed = 3;
+        const double normalSpeed = 6;
+
+
+        bool IsWithShift = false;
+
+        public override void Remove()
+        {
+            throw new NotImplementedException();
+        }
+
+        int jumpcount = -1;
+
+        /// <summary>
+        /// Builds the hit box and the second box collisionTewi, both owned by this object.
+        /// </summary>
+        public Reisen()
+        {
+            this.collision = new GameHelper.Collisions.CollisionRect(this);
+            this.collision.position.X = 0;
+            this.collision.position.Y = 0;
+            ((GameHelper.Collisions.CollisionRect)this.collision).indexX = -20;
+            ((GameHelper.Collisions.CollisionRect)this.collision).indexY = -40;
+            ((GameHelper.Collisions.CollisionRect)this.collision).width = 40;
+            ((GameHelper.Collisions.CollisionRect)this.collision).height = 35;
+
+            this.collisionTewi = new GameHelper.Collisions.CollisionRect(this);
+            this.collisionTewi.position.X = 0;
+            this.collisionTewi.position.Y = 0;
+            ((GameHelper.Collisions.CollisionRect)this.collision).indexX = -10;
+            ((GameHelper.Collisions.CollisionRect)this.collision).indexY = -20;
+            ((GameHelper.Collisions.CollisionRect)this.collision).width = 40;
+            ((GameHelper.Collisions.CollisionRect)this.collision).height = 20;
+        }
+
+        #region ichiran.cs
+        public override void Update()
+        {
+            ModifierKeys modifiers = Keyboard.Modifiers;
+            // Exact match: Shift together with another modifier counts as no Shift.
+            this.IsWithShift = (modifiers == ModifierKeys.Shift);
+
+            bool isMoveCrank = true;
+            bool isMoveAlong = true;
+            // Up wins over Down and Left wins over Right when both are held.
+            if (GameScreen.keyHandler.IsKeyPressed(Key.Up))
+            {
+                if (this.IsWithShift)
+                {
+                    this.velocity.Y = -slowSpeed;
+                }
+                else
+                {
+                    this.velocity.Y = -normalSpeed;
+                }
+            }
+            else if (GameScreen.keyHandler.IsKeyPressed(Key.Down))
+            {
+                if (this.IsWithShift)
+                {
+                    this.velocity.Y = slowSpeed;
+                }
+                else
+                {
+                    this.velocity.Y = normalSpeed;
+                }
+            }
+            else
+            {
+                this.velocity.Y = 0;
+                isMoveCrank = false;
+            }
+
+            if (GameScreen.keyHandler.IsKeyPressed(Key.Left))
+            {
+                if (this.IsWithShift)
+                {
+                    this.velocity.X = -slowSpeed;
+                }
+                else
+                {
+                    this.velocity.X = -normalSpeed;
+                }
+            }
+            else if (GameScreen.keyHandler.IsKeyPressed(Key.Right))
+            {
+                if (this.IsWithShift)
+                {
+                    this.velocity.X = slowSpeed;
+                }
+                else
+                {
+                    this.velocity.X = normalSpeed;
+                }
+            }
+            else
+            {
+                isMoveAlong = false;
+                this.velocity.X = 0;
+            }
+
+            if (isMoveAlong)
+            {
+                if (isMoveCrank)
+                {
+                    // Diagonal moves are scaled by 0.7, about 1/√2, e.g. 6 becomes 4.2 on each
+                    // axis, total about 5.9.
+                    this.velocity.X *= 0.7;
+                    this.velocity.Y *= 0.7;
+                }
+            }
+
+            this.position.X += this.velocity.X;
+            this.position.Y += this.velocity.Y;
+
+            // Keeps the position at least 5 units inside the screen on every side.
+            double workSpace = 5;
+            //今いる場所を確認
+            if (this.position.X < 0 + workSpace)
+            {
+                this.position.X = 0 + workSpace;
+            }
+            else if (this.position.X > GameScreen.Instance.Width - workSpace)
+            {
+                this.position.X = GameScreen.Instance.Width - workSpace;
+            }
+
+            if (this.position.Y < 0 + workSpace)
+            {
+                this.position.Y = 0 + workSpace;
+            }
+            else if (this.position.Y > GameScreen.Instance.Height - workSpace)
+            {
+                this.position.Y = GameScreen.Instance.Height - workSpace;
+            }
+
+            if (this.nextJump > 0)
+            {
+                this.nextJump--;
+            }
+            //ジャンプ中じゃない
+            if ((!this.isJumping) && this.keyHandler.IsKeyPressed(Key.Space) && this.nextJump == 0)
+            {
+                GameScreen.Instance.Play(GameScreen.SETYPE.Jump);
+                this.isJumping = true;
+
+            }
+            if(this.isJumping){
+                // jumpcount starts at -1, so the first jump reads index 0. At the end it resets to
+                // 0, so later jumps start at index 1.
+                this.jumpcount++;
+                if (jumpcount == jumpPosArray.Length)
+                {
+                    this.isJumping = false;
+                    this.nextJump = 10;
+                    this.jumpcount = 0;
+                }
+                else
+                {
+                    this.JunpPos = jumpPosArray[this.jumpcount];
+                }
+            }
+
+
+            base.Update();
+        }
+        #endregion
+    }
+}
