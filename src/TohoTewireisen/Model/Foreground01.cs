@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace TohoTewireisen.Model
 {
-    public class Foreground01 : GameHelper.Model.ForeGround
+    public class Foreground01 : ForeGround
     {
         int substatus = 0;
 

@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace TohoTewireisen.Model.Effect
 {
-    public class Effect : GameHelper.Model.BaseObject
+    public class Effect : BaseObject
     {
         int substatus = 0;
 

@@ -1,0 +1,43 @@
+using System;
+using System.IO.IsolatedStorage;
+using Silverlight;
+using TohoTewireisen;
+using Xunit;
+
+// The game keeps static state (the running screen, the high score), so its tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TohoTewireisen.Tests
+{
+    /// <summary>
+    /// Starts the game's App under the plug-in's part, as the start does.
+    /// </summary>
+    public static class Game
+    {
+        public static PluginHost Start(string source = "http://127.0.0.1:9/TohoTewireisen.xap")
+        {
+            PluginHost plugin = new PluginHost(new App(), new Uri(source));
+            Assert.Null(plugin.Stopped);
+            return plugin;
+        }
+
+        public static PluginHost StartPlaying()
+        {
+            PluginHost plugin = Start();
+            Assert.True(plugin.Click("StartButton"));
+            plugin.Frames(61);
+            return plugin;
+        }
+
+        public static void ForgetHighScore()
+        {
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                if (store.FileExists(HighScore._fileName))
+                {
+                    store.DeleteFile(HighScore._fileName);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Silverlight;
+using Xunit;
+
+namespace TohoTewireisen.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void TitleShowsTheStoredHighScoreAndStartBeginsPlay()
+        {
+            Game.ForgetHighScore();
+            PluginHost plugin = Game.Start();
+            Assert.Contains("TextBlockHighScore \"60\"", plugin.Show());
+
+            Assert.True(plugin.Click("StartButton"));
+            plugin.Frames(59);
+            Assert.Equal("2:00.00", ((System.Windows.Controls.TextBlock)plugin.Find("TimeText")).Text);
+            Assert.Contains("CharactersCanvas\n        Reisen", plugin.Show().Replace("\r", ""));
+            plugin.Frames(2);
+            Assert.Equal("1:59.99", ((System.Windows.Controls.TextBlock)plugin.Find("TimeText")).Text);
+            Assert.Null(plugin.Stopped);
+        }
+    }
+}
