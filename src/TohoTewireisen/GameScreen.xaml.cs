@@ -334,7 +334,8 @@ namespace TohoTewireisen
 
         private void Check()
         {
-            // Sprites past the right edge are removed here. The models stay in InstancesUfo.
+            // Ufos past the right edge are queued here, and RemoveObjects takes their sprites off.
+            // The models stay in InstancesUfo.
             foreach (ufo ufo in InstancesUfo)
             {
                 if (ufo.position.X > Width)
@@ -475,6 +476,12 @@ namespace TohoTewireisen
                 Instance.RemoveEffect(elem.usercontrol);
                 InstancesEffect.Remove(elem);
             }
+
+            foreach (ufo elem in InstancesUfo2Del)
+            {
+                RemoveCharacter(elem.usercontrol);
+            }
+            InstancesUfo2Del.Clear();
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)

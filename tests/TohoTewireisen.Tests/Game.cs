@@ -1,7 +1,9 @@
 using System;
 using System.IO.IsolatedStorage;
+using System.Windows;
 using Silverlight;
 using TohoTewireisen;
+using TohoTewireisen.Model.Characters;
 using Xunit;
 
 // The game keeps static state (the running screen, the high score), so its tests run one at a time.
@@ -27,6 +29,26 @@ namespace TohoTewireisen.Tests
             Assert.True(plugin.Click("StartButton"));
             plugin.Frames(61);
             return plugin;
+        }
+
+        /// <summary>
+        /// Puts a still UFO where Reisen is; it meets her in the next frame.
+        /// </summary>
+        public static ufo MeetUfo()
+        {
+            ufo met = new ufo() { position = GameScreen.Instance.Reisen.position };
+            GameScreen.Instance.InstancesUfo.Add(met);
+            return met;
+        }
+
+        /// <summary>
+        /// Ends the game with a UFO met on the ground and waits for the game-over screen.
+        /// </summary>
+        public static void EndGame(PluginHost plugin)
+        {
+            MeetUfo();
+            plugin.Frames(61);
+            Assert.IsType<GameOver>(((PageSwitcher)Application.Current.RootVisual).Content);
         }
 
         public static void ForgetHighScore()

@@ -48,10 +48,10 @@ namespace TohoTewireisen.Model.Characters
             this.collisionTewi = new GameHelper.Collisions.CollisionRect(this);
             this.collisionTewi.position.X = 0;
             this.collisionTewi.position.Y = 0;
-            ((GameHelper.Collisions.CollisionRect)this.collision).indexX = -10;
-            ((GameHelper.Collisions.CollisionRect)this.collision).indexY = -20;
-            ((GameHelper.Collisions.CollisionRect)this.collision).width = 40;
-            ((GameHelper.Collisions.CollisionRect)this.collision).height = 20;
+            this.collisionTewi.indexX = -10;
+            this.collisionTewi.indexY = -20;
+            this.collisionTewi.width = 40;
+            this.collisionTewi.height = 20;
         }
 
         #region ichiran.cs
@@ -167,14 +167,14 @@ namespace TohoTewireisen.Model.Characters
 
             }
             if(this.isJumping){
-                // jumpcount starts at -1, so the first jump reads index 0. At the end it resets to
-                // 0, so later jumps start at index 1.
+                // jumpcount starts at -1 and goes back to -1 at the end, so every jump reads the
+                // table from index 0.
                 this.jumpcount++;
                 if (jumpcount == jumpPosArray.Length)
                 {
                     this.isJumping = false;
                     this.nextJump = 10;
-                    this.jumpcount = 0;
+                    this.jumpcount = -1;
                 }
                 else
                 {

@@ -19,6 +19,7 @@ namespace TohoTewireisen.Sprite.Characters
             // The array order must match ImageType, since imagetype is used as its index.
             this.images = new Image[(int)Model.Characters.ufo.ImageType.MAX] { Image_ufo_b, Image_ufo_g, Image_ufo_r, Image_unko, Image_unko_g };
             this._model = model;
+            this._model.usercontrol = this;
             this._model.Moved += new EventHandler(this.modelMoved);
 
             // Only the chosen image is shown; all five start Collapsed in XAML.
