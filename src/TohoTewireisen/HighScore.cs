@@ -43,12 +43,12 @@ namespace TohoTewireisen
         {
             try
             {
-                // Set before opening; any failure below, including a missing file on first run,
-                // resets it to false.
+                // Set before opening; any failure below resets it to false. On a first run the
+                // file is created empty.
                 IsIsolatedStorageEnabled = true;
                 using (IsolatedStorageFile isolatedStoreFile = IsolatedStorageFile.GetUserStoreForApplication())
                 {
-                    using (IsolatedStorageFileStream isolatedStoreFileStream = new IsolatedStorageFileStream(_fileName, System.IO.FileMode.Open, isolatedStoreFile))
+                    using (IsolatedStorageFileStream isolatedStoreFileStream = new IsolatedStorageFileStream(_fileName, System.IO.FileMode.OpenOrCreate, isolatedStoreFile))
                     {
                         using (StreamReader reader = new StreamReader(isolatedStoreFileStream))
                         {

@@ -20,5 +20,24 @@ namespace TohoTewireisen.Tests
             Assert.Equal("1:59.99", ((System.Windows.Controls.TextBlock)plugin.Find("TimeText")).Text);
             Assert.Null(plugin.Stopped);
         }
+
+        [Fact]
+        public void ANewHighScoreIsSavedShownForPostingAndOnTheNextTitle()
+        {
+            Game.ForgetHighScore();
+            try
+            {
+                PluginHost plugin = Game.StartPlaying();
+                Game.EndGame(plugin);
+                Assert.Contains("TextBlockScore \"1010\"", plugin.Show());
+
+                plugin = Game.Start();
+                Assert.Contains("TextBlockHighScore \"1,010\"", plugin.Show());
+            }
+            finally
+            {
+                Game.ForgetHighScore();
+            }
+        }
     }
 }
