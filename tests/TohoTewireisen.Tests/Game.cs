@@ -23,9 +23,9 @@ namespace TohoTewireisen.Tests
             return plugin;
         }
 
-        public static PluginHost StartPlaying()
+        public static PluginHost StartPlaying(string source = "http://127.0.0.1:9/TohoTewireisen.xap")
         {
-            PluginHost plugin = Start();
+            PluginHost plugin = Start(source);
             Assert.True(plugin.Click("StartButton"));
             plugin.Frames(61);
             return plugin;
