@@ -31,13 +31,6 @@ namespace System.Net
         private static HttpClient http = new HttpClient() { Timeout = TimeSpan.FromSeconds(10) };
         private static List<Task> inFlight = new List<Task>();
         private CancellationTokenSource cancel;
-        private string baseAddress;
-
-        public string BaseAddress
-        {
-            get { return baseAddress ?? Application.Current.Host.Source.ToString(); }
-            set { baseAddress = value; }
-        }
 
         public event UploadStringCompletedEventHandler UploadStringCompleted;
 
@@ -48,7 +41,7 @@ namespace System.Net
                 throw new NotSupportedException("WebClient does not support concurrent I/O operations.");
             }
             cancel = new CancellationTokenSource();
-            Uri target = address.IsAbsoluteUri ? address : new Uri(new Uri(BaseAddress), address);
+            Uri target = address.IsAbsoluteUri ? address : new Uri(Application.Current.Host.Source, address);
             HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(method), target);
             request.Content = new StringContent(data, Encoding.UTF8, "application/x-www-form-urlencoded");
             Task<string> send = Send(request, cancel.Token);

@@ -59,14 +59,21 @@ namespace System.Windows
             foreach (XAttribute attribute in element.Attributes())
             {
                 string name = attribute.Name.LocalName;
-                if (attribute.IsNamespaceDeclaration || (attribute.Name.Namespace == X && name != "Name"))
+                if (attribute.IsNamespaceDeclaration)
                 {
                     continue;
                 }
                 if (attribute.Name.Namespace == X)
                 {
-                    scope[attribute.Value] = target;
-                    name = "Name";
+                    if (name == "Name")
+                    {
+                        scope[attribute.Value] = target;
+                        if (target is FrameworkElement)
+                        {
+                            ((FrameworkElement)target).Name = attribute.Value;
+                        }
+                    }
+                    continue;
                 }
                 if (name.StartsWith("Canvas."))
                 {
@@ -81,10 +88,6 @@ namespace System.Windows
                     continue;
                 }
                 PropertyInfo info = type.GetProperty(name);
-                if (info == null)
-                {
-                    continue;
-                }
                 Type propertyType = info.PropertyType;
                 object value = propertyType.IsEnum ? Enum.Parse(propertyType, attribute.Value)
                     : propertyType == typeof(object) ? attribute.Value
