@@ -377,9 +377,9 @@ namespace TohoTewireisen
                     over.Score = score;
 
                     uint s1 = (uint)score;
-                    // The stored best is N0 text, so AllowThousands is needed for "12,345" to
-                    // parse.
-                    uint s2 = uint.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands);
+                    // The stored best is N0 invariant text, so AllowThousands and the invariant
+                    // culture are needed for "12,345" to parse.
+                    uint s2 = uint.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
                     if (s1 > s2) 
                     {
                         // Written back in the same N0 invariant format that the parse above and
@@ -515,9 +515,11 @@ namespace TohoTewireisen
             }
             MediaElement me = new MediaElement();
             me.Volume = 0.3;
+            // Each sound type keeps one stream, which the last player read to its end.
+            s.Position = 0;
             me.SetSource(s);
             me.MediaEnded += new RoutedEventHandler(me_MediaEnded);
-            // Put in the tree so it can play. me_MediaEnded removes it again when playback ends.
+            // Put in the tree so it can play. me_MediaEnded or me_MediaFailed removes it again.
             LayoutRoot.Children.Add(me);
 
             me.MediaFailed += new EventHandler<ExceptionRoutedEventArgs>(me_MediaFailed);
@@ -527,6 +529,7 @@ namespace TohoTewireisen
 
         void me_MediaFailed(object sender, ExceptionRoutedEventArgs e)
         {
+            LayoutRoot.Children.Remove(sender as MediaElement);
         }
         void me_MediaEnded(object sender, RoutedEventArgs e)
         {

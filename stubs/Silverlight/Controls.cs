@@ -1,5 +1,5 @@
 // Stand-in for the Silverlight 2 runtime: the controls, shapes and input types that the game's
-// pages and code use. Nothing is drawn; MediaElement only prints that it plays.
+// pages and code use. Nothing is drawn; MediaElement only reads its stream and prints that it plays.
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -101,13 +101,21 @@ namespace System.Windows.Controls
             source = stream;
         }
 
-        // Plays nothing: prints a line, and the media ends on the next frame.
+        // Plays nothing: reads the stream from where it stands to its end and prints how much it
+        // read. On the next frame the media ends, or fails if there was nothing left to read.
         public void Play()
         {
-            Console.WriteLine("MediaElement.Play: " + source.Length + " bytes");
+            long start = source.Position;
+            source.CopyTo(Stream.Null);
+            long read = source.Position - start;
+            Console.WriteLine("MediaElement.Play: " + read + " bytes");
             Deployment.Current.Dispatcher.BeginInvoke(delegate
             {
-                if (MediaEnded != null)
+                if (read == 0 && MediaFailed != null)
+                {
+                    MediaFailed(this, new ExceptionRoutedEventArgs());
+                }
+                else if (read > 0 && MediaEnded != null)
                 {
                     MediaEnded(this, new RoutedEventArgs());
                 }

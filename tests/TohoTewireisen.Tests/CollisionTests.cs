@@ -67,6 +67,9 @@ namespace TohoTewireisen.Tests
 
             far.next.IsToCheck = false;
             Assert.False(CollisionHelper.IsHit(far, other));
+            far.IsToCheck = false;
+            far.next.IsToCheck = true;
+            Assert.True(CollisionHelper.IsHit(other, far));
             Assert.False(CollisionHelper.IsHit(far, null));
             // A rectangle and a circle are never compared.
             Assert.False(CollisionHelper.IsHit(Rect(owner, -5, 10), Circle(owner, 5)));

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Silverlight;
@@ -16,8 +17,11 @@ namespace TohoTewireisen.Tests
             get { return GameScreen.Instance.Reisen; }
         }
 
+        private TextWriter console = Console.Out;
+
         public void Dispose()
         {
+            Console.SetOut(console);
             Game.ForgetHighScore();
         }
 
@@ -49,6 +53,8 @@ namespace TohoTewireisen.Tests
         public void EveryJumpRunsTheWholeTableWithItsSound()
         {
             PluginHost plugin = Game.StartPlaying();
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
             plugin.Key(Key.Space, true);
             for (int jump = 0; jump < 2; jump++)
             {
@@ -61,6 +67,8 @@ namespace TohoTewireisen.Tests
                 // The jump ends, then 10 frames pass before the next.
                 plugin.Frames(10);
             }
+            // Each jump plays the whole sound, the second one too.
+            Assert.Equal(3, output.ToString().Split("MediaElement.Play: 627 bytes").Length);
         }
 
         [Fact]

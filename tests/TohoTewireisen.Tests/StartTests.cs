@@ -1,3 +1,4 @@
+using System.Globalization;
 using Silverlight;
 using Xunit;
 
@@ -25,6 +26,7 @@ namespace TohoTewireisen.Tests
         public void ANewHighScoreIsSavedShownForPostingAndOnTheNextTitle()
         {
             Game.ForgetHighScore();
+            CultureInfo culture = CultureInfo.CurrentCulture;
             try
             {
                 PluginHost plugin = Game.StartPlaying();
@@ -33,9 +35,14 @@ namespace TohoTewireisen.Tests
 
                 plugin = Game.Start();
                 Assert.Contains("TextBlockHighScore \"1,010\"", plugin.Show());
+
+                // A culture whose group separator is not a comma still reads the stored "1,010".
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Game.EndGame(Game.StartPlaying());
             }
             finally
             {
+                CultureInfo.CurrentCulture = culture;
                 Game.ForgetHighScore();
             }
         }

@@ -20,10 +20,9 @@ namespace GameHelper.Collisions
 
             if (!a.IsToCheck || !b.IsToCheck)
             {
-                return false;
+                // This pair is not compared; the shapes chained to either still are.
             }
-
-            if (a is CollisionCircle && b is CollisionCircle)
+            else if (a is CollisionCircle && b is CollisionCircle)
             {
                 result = CollisionHelper.IsHitCircles((CollisionCircle)a, (CollisionCircle)b);
             }
