@@ -1,8 +1,5 @@
 namespace TohoTewireisen
 {
-    /// <summary>
-    /// Declared here; no shown code uses these enums.
-    /// </summary>
     public enum YukkuriType
     {
         reimu,

@@ -30,7 +30,6 @@ namespace TohoTewireisen
             this.Result.Visibility = Visibility.Collapsed;
         }
 
-        #region ichiran.cs
         /// <summary>
         /// An empty name is refused; a name of only spaces still goes through.
         /// </summary>
@@ -47,9 +46,7 @@ namespace TohoTewireisen
             // doesn't enable it again.
             this.BtnSubmit.IsEnabled = false;
         }
-        #endregion
 
-        #region ichiran.cs
         private void BtnCancel_Click(object sender, RoutedEventArgs e)
         {
             // Stops any pending request before hiding the form.
@@ -59,7 +56,6 @@ namespace TohoTewireisen
             this.Result.Visibility = Visibility.Collapsed;
             this.Visibility = Visibility.Collapsed;
         }
-        #endregion
 
         /// <summary>
         /// Shows the ranking view and asks for data; the grid fills in later in receive.
@@ -94,13 +90,11 @@ namespace TohoTewireisen
             this.Result.Visibility = Visibility.Visible;
         }
 
-        #region ichiran.cs
         private void ButtonClose_Click(object sender, RoutedEventArgs e)
         {
             this.PostingCanvas.Visibility = Visibility.Collapsed;
             this.Result.Visibility = Visibility.Collapsed;
             this.Visibility = Visibility.Collapsed;
         }
-        #endregion
     }
 }

@@ -18,9 +18,6 @@ using System.Xml.Linq;
 using TohoTewireisen.Model;
 using GameHelper;
 using GameHelper.Collisions;
-using TohoTewireisen.Model.Characters;
-using TohoTewireisen.Model.Effect;
-using TohoTewireisen.Sprite.Effects;
 
 namespace TohoTewireisen
 {

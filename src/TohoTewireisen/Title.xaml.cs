@@ -9,7 +9,6 @@ using TohoTewireisen.Sprite.Characters;
 using TohoTewireisen.Model.Effect;
 using TohoTewireisen.Sprite.Effects;
 using TohoTewireisen.Model;
-using System.Windows.Ink;
 
 
 namespace TohoTewireisen

@@ -7,7 +7,6 @@ namespace TohoTewireisen.Model
     {
         int substatus = 0;
 
-        #region ichiran.cs
         /// <summary>
         /// Only raises Moved so a listening sprite can redraw; the model itself never moves.
         /// </summary>
@@ -16,9 +15,6 @@ namespace TohoTewireisen.Model
             OnMoved(this);
         }
 
-        #endregion
-
-        #region ichiran.cs
         /// <summary>
         /// Calling Remove throws, so this foreground must never go through the removal path.
         /// </summary>
@@ -26,6 +22,5 @@ namespace TohoTewireisen.Model
         {
             throw new NotImplementedException();
         }
-        #endregion
     }
 }

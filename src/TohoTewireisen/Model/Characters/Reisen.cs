@@ -54,7 +54,6 @@ namespace TohoTewireisen.Model.Characters
             this.collisionTewi.height = 20;
         }
 
-        #region ichiran.cs
         public override void Update()
         {
             ModifierKeys modifiers = Keyboard.Modifiers;
@@ -185,6 +184,5 @@ namespace TohoTewireisen.Model.Characters
 
             base.Update();
         }
-        #endregion
     }
 }

@@ -40,7 +40,6 @@ namespace TohoTewireisen.Model.Characters
 
         }
 
-        #region ichiran.cs
         /// <summary>
         /// Type 1 speeds up 0.03 per frame and type 2 by 0.06; other types keep a steady speed.
         /// </summary>
@@ -68,6 +67,5 @@ namespace TohoTewireisen.Model.Characters
                 this.Remove();
             }
         }
-        #endregion
     }
 }

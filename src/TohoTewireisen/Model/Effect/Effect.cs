@@ -7,7 +7,6 @@ namespace TohoTewireisen.Model.Effect
     {
         int substatus = 0;
 
-        #region ichiran.cs
         /// <summary>
         /// Removal is requested once substatus passes 40, and then on every later call until the
         /// list is drained, so the list may hold the same effect more than once.
@@ -20,15 +19,12 @@ namespace TohoTewireisen.Model.Effect
             }
             this.substatus++;
         }
-        #endregion
 
-        #region ichiran.cs
         public override void Remove()
         {
             // Only queues the effect; the screen removes it later so its collection isn't changed
             // during iteration.
             GameScreen.Instance.InstancesEffect2Del.Add(this);
         }
-        #endregion
     }
 }

@@ -26,7 +26,6 @@ namespace TohoTewireisen.Sprite.Characters
             this.SetProperty();
         }
 
-        #region ichiran.cs
         /// <summary>
         /// Anchors the sprite bottom-centre on the model position; the upper image rises by
         /// JunpPos.
@@ -38,6 +37,5 @@ namespace TohoTewireisen.Sprite.Characters
 
             this.ImageTewi.SetValue(Canvas.TopProperty, -15 - this._model.JunpPos);
         }
-        #endregion
     }
 }

@@ -33,12 +33,10 @@ namespace TohoTewireisen.Sprite.Characters
             this.SetProperty();
         }
 
-        #region ichiran.cs
         private void SetProperty()
         {
             this.SetValue(Canvas.LeftProperty, this._model.position.X - this.Width / 2);
             this.SetValue(Canvas.TopProperty, this._model.position.Y - this.Height);
         }
-        #endregion
     }
 }
