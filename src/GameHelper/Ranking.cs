@@ -93,10 +93,10 @@ namespace GameHelper
                 // the catch and are reported as errors.
                 var doc = XDocument.Parse(e.Result);
 
-                var results = from ranking_response in doc.Descendants("result")
+                var results = from result_response in doc.Descendants("result")
                               select new Result()
                               {
-                                  resultcode = ranking_response.Value,
+                                  resultcode = result_response.Value,
                               };
                 var r = results.ToList();
 
@@ -106,14 +106,14 @@ namespace GameHelper
                 // A list is built only when there is exactly one result element and it reads "OK".
                 if (r.Count() == 1 && r[0].resultcode == "OK")
                 {
-                    var entries = from bbs_response in doc.Descendants("ranking")
+                    var entries = from ranking_response in doc.Descendants("ranking")
                                   select new RankingData()
                                   {
                                       Rank = temprank++,
-                                      date = (string)bbs_response.Attribute("date"),
-                                      Name = HttpUtility.UrlDecode((string)bbs_response.Attribute("name")),
-                                      Score = string.Format("{0}", uint.Parse((string)bbs_response.Attribute("score")).ToString("N0", System.Globalization.CultureInfo.InvariantCulture)),
-                                      host = (string)bbs_response.Attribute("host")
+                                      date = (string)ranking_response.Attribute("date"),
+                                      Name = HttpUtility.UrlDecode((string)ranking_response.Attribute("name")),
+                                      Score = string.Format("{0}", uint.Parse((string)ranking_response.Attribute("score")).ToString("N0", System.Globalization.CultureInfo.InvariantCulture)),
+                                      host = (string)ranking_response.Attribute("host")
                                   };
                     var entriesList = entries.ToList();
                 

@@ -97,7 +97,7 @@ namespace TohoTewireisen
         // an instance of a keyhander
         public static KeyHandler keyHandler;    // キーの押下状態を監視
 
-        Stream SoundEi;
+        Stream SoundItai;
         Stream SoundBosu;
         Stream SoundJump;
 
@@ -115,7 +115,7 @@ namespace TohoTewireisen
 			StartStage();
         }
 
-        private void InitializeBall()
+        private void InitializeReisen()
         {
             Reisen = new Model.Characters.Reisen();
             Reisen.keyHandler = keyHandler;
@@ -132,7 +132,7 @@ namespace TohoTewireisen
             StartStoryBoard.Begin();
         }
 
-        private void UnInitializeBall()
+        private void UnInitializeReisen()
         {
             if (Reisen != null)
             {
@@ -149,7 +149,7 @@ namespace TohoTewireisen
 			substatus = 0;
 			status = Status.Start;
 		}
-		private void ToBeGamimg()
+		private void ToBeGaming()
 		{
 			substatus = 0;
 			status = Status.Gaming;
@@ -294,9 +294,9 @@ namespace TohoTewireisen
                 Play(SETYPE.Bosu);
             }
             // 判定を外すとゲームオーバーになる。
-            if (Reisen.JunpPos <= 0)
+            if (Reisen.JumpPos <= 0)
             {
-                // While JunpPos is 0 or less, any overlap ends the game. This includes ufos
+                // While JumpPos is 0 or less, any overlap ends the game. This includes ufos
                 // already counted as hit.
                 bool isHit2 = false;
                 foreach (var ufo in InstancesUfo)
@@ -401,13 +401,13 @@ namespace TohoTewireisen
                 // frames later.
                 if (substatus == 0)
                 {
-                    InitializeBall();
+                    InitializeReisen();
                 }
 
                 ++substatus;
                 if (substatus == 60)
                 {
-                    ToBeGamimg();
+                    ToBeGaming();
                 }
             }
 
@@ -486,7 +486,7 @@ namespace TohoTewireisen
             Assembly _assembly = this.GetType().Assembly; //dllファイルからリソースを呼び出す
             // Names are default namespace, folder and file name. Moving or renaming a file makes
             // the call return null.
-            SoundEi = _assembly.GetManifestResourceStream("TohoTewireisen.SE.itai.mp3");
+            SoundItai = _assembly.GetManifestResourceStream("TohoTewireisen.SE.itai.mp3");
             SoundBosu = _assembly.GetManifestResourceStream("TohoTewireisen.SE.bosu00.mp3");
             SoundJump = _assembly.GetManifestResourceStream("TohoTewireisen.SE.pyoro44_a.mp3");
         }
@@ -506,7 +506,7 @@ namespace TohoTewireisen
             Stream s = null;
             switch (type)
             {
-                case SETYPE.Itai: s = SoundEi; break;
+                case SETYPE.Itai: s = SoundItai; break;
                 case SETYPE.Bosu: s = SoundBosu; break;
                 case SETYPE.Jump: s = SoundJump; break;
             }

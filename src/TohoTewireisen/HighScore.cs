@@ -25,9 +25,9 @@ namespace TohoTewireisen
                 {
                     using (IsolatedStorageFileStream isoStoreFileStream = new IsolatedStorageFileStream(_fileName, System.IO.FileMode.Create, isoStoreFile))
                     {
-                        using (StreamWriter written = new StreamWriter(isoStoreFileStream))
+                        using (StreamWriter writer = new StreamWriter(isoStoreFileStream))
                         {
-                            written.WriteLine(_highestScore);
+                            writer.WriteLine(_highestScore);
                         }
                     }
                 }

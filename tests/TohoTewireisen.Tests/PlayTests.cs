@@ -61,7 +61,7 @@ namespace TohoTewireisen.Tests
                 for (int i = 0; i < JumpTable.Length; i++)
                 {
                     plugin.Frames(1);
-                    Assert.Equal(JumpTable[i], Reisen.JunpPos);
+                    Assert.Equal(JumpTable[i], Reisen.JumpPos);
                     Assert.Equal(i == 0, plugin.Show().Contains("MediaElement"));
                 }
                 // The jump ends, then 10 frames pass before the next.
@@ -92,7 +92,7 @@ namespace TohoTewireisen.Tests
             screen.InstancesUfo.Remove(met);
             plugin.Frames(45);
             Assert.DoesNotContain("Hit", plugin.Show());
-            Assert.Equal(0, Reisen.JunpPos);
+            Assert.Equal(0, Reisen.JumpPos);
             Game.EndGame(plugin);
             Assert.Contains("GameOver01Image", plugin.Show());
         }

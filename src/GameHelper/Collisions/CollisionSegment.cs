@@ -34,11 +34,11 @@ namespace GameHelper.Collisions
             p2 = new Point();
             double cos = Math.Cos(this.Radian);
             double sin = Math.Sin(this.Radian);
-            double squareCuts = this.length / 2;
-            p1.X = pos.X + cos * squareCuts;
-            p1.Y = pos.Y + sin * squareCuts;
-            p2.X = pos.X - cos * squareCuts;
-            p2.Y = pos.Y - sin * squareCuts;
+            double halfLength = this.length / 2;
+            p1.X = pos.X + cos * halfLength;
+            p1.Y = pos.Y + sin * halfLength;
+            p2.X = pos.X - cos * halfLength;
+            p2.Y = pos.Y - sin * halfLength;
         }
         
     }

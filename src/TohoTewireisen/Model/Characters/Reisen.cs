@@ -16,7 +16,7 @@ namespace TohoTewireisen.Model.Characters
         /// Height offsets per jump frame, rising to 70 and back to 0 over 23 frames.
         /// </summary>
         static double[] jumpPosArray = { 0,10,20,30,40,45,50,55,60,65,67,70,67,65,60,55,50,45,40,30,20,10,0 };
-        public double JunpPos;
+        public double JumpPos;
         public GameHelper.Collisions.CollisionRect collisionTewi;
 
         const double slowSpeed = 3;
@@ -60,8 +60,8 @@ namespace TohoTewireisen.Model.Characters
             // Exact match: Shift together with another modifier counts as no Shift.
             this.IsWithShift = (modifiers == ModifierKeys.Shift);
 
-            bool isMoveCrank = true;
-            bool isMoveAlong = true;
+            bool isMoveVertical = true;
+            bool isMoveHorizontal = true;
             // Up wins over Down and Left wins over Right when both are held.
             if (GameScreen.keyHandler.IsKeyPressed(Key.Up))
             {
@@ -88,7 +88,7 @@ namespace TohoTewireisen.Model.Characters
             else
             {
                 this.velocity.Y = 0;
-                isMoveCrank = false;
+                isMoveVertical = false;
             }
 
             if (GameScreen.keyHandler.IsKeyPressed(Key.Left))
@@ -115,13 +115,13 @@ namespace TohoTewireisen.Model.Characters
             }
             else
             {
-                isMoveAlong = false;
+                isMoveHorizontal = false;
                 this.velocity.X = 0;
             }
 
-            if (isMoveAlong)
+            if (isMoveHorizontal)
             {
-                if (isMoveCrank)
+                if (isMoveVertical)
                 {
                     // Diagonal moves are scaled by 0.7, about 1/√2, e.g. 6 becomes 4.2 on each
                     // axis, total about 5.9.
@@ -134,24 +134,24 @@ namespace TohoTewireisen.Model.Characters
             this.position.Y += this.velocity.Y;
 
             // Keeps the position at least 5 units inside the screen on every side.
-            double workSpace = 5;
+            double margin = 5;
             //今いる場所を確認
-            if (this.position.X < 0 + workSpace)
+            if (this.position.X < 0 + margin)
             {
-                this.position.X = 0 + workSpace;
+                this.position.X = 0 + margin;
             }
-            else if (this.position.X > GameScreen.Instance.Width - workSpace)
+            else if (this.position.X > GameScreen.Instance.Width - margin)
             {
-                this.position.X = GameScreen.Instance.Width - workSpace;
+                this.position.X = GameScreen.Instance.Width - margin;
             }
 
-            if (this.position.Y < 0 + workSpace)
+            if (this.position.Y < 0 + margin)
             {
-                this.position.Y = 0 + workSpace;
+                this.position.Y = 0 + margin;
             }
-            else if (this.position.Y > GameScreen.Instance.Height - workSpace)
+            else if (this.position.Y > GameScreen.Instance.Height - margin)
             {
-                this.position.Y = GameScreen.Instance.Height - workSpace;
+                this.position.Y = GameScreen.Instance.Height - margin;
             }
 
             if (this.nextJump > 0)
@@ -177,7 +177,7 @@ namespace TohoTewireisen.Model.Characters
                 }
                 else
                 {
-                    this.JunpPos = jumpPosArray[this.jumpcount];
+                    this.JumpPos = jumpPosArray[this.jumpcount];
                 }
             }
 

@@ -28,14 +28,14 @@ namespace TohoTewireisen.Sprite.Characters
 
         /// <summary>
         /// Anchors the sprite bottom-centre on the model position; the upper image rises by
-        /// JunpPos.
+        /// JumpPos.
         /// </summary>
         private void SetProperty()
         {
             this.SetValue(Canvas.LeftProperty, this._model.position.X - this.Width / 2);
             this.SetValue(Canvas.TopProperty, this._model.position.Y - this.Height);
 
-            this.ImageTewi.SetValue(Canvas.TopProperty, -15 - this._model.JunpPos);
+            this.ImageTewi.SetValue(Canvas.TopProperty, -15 - this._model.JumpPos);
         }
     }
 }
