@@ -112,7 +112,7 @@ namespace GameHelper
                                       Rank = temprank++,
                                       date = (string)ranking_response.Attribute("date"),
                                       Name = HttpUtility.UrlDecode((string)ranking_response.Attribute("name")),
-                                      Score = string.Format("{0}", uint.Parse((string)ranking_response.Attribute("score")).ToString("N0", System.Globalization.CultureInfo.InvariantCulture)),
+                                      Score = uint.Parse((string)ranking_response.Attribute("score")).ToString("N0", System.Globalization.CultureInfo.InvariantCulture),
                                       host = (string)ranking_response.Attribute("host")
                                   };
                     var entriesList = entries.ToList();

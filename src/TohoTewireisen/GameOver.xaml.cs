@@ -31,7 +31,7 @@ namespace TohoTewireisen
             set
             {
                 score = value;
-                ScoreText.Text = ScoreText.Text = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
+                ScoreText.Text = score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 

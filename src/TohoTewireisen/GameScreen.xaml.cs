@@ -173,7 +173,7 @@ namespace TohoTewireisen
             // time is in hundredths and only falls from 12000, so the loop always stops by i = 3.
             // Levels: 12000–9001 is 3, 9000–6001 is 2, 6000–3001 is 1, and 3000 or less is 0.
             int level = 0;
-            for (int i = 0; i < timeCount.Length; ++i)
+            for (int i = 0; i < levelTable.Length; ++i)
             {
                 if (time <= levelTable[i])
                 {
@@ -187,8 +187,7 @@ namespace TohoTewireisen
             {
                 // Each of the 10 rows spawns a ufo with chance 1/appearance[level]. That is 1 in
                 // 90 at the start and 1 in 40 in the last 3000 hundredths.
-                int b = random.Next(appearance[level]);
-                if (b == 0)
+                if (random.Next(appearance[level]) == 0)
                 {
                     ufo model = new ufo();
                     // Starts just past the left edge and flies right. Check removes it once X
@@ -240,8 +239,8 @@ namespace TohoTewireisen
                         model.speed = random.NextDouble() * 3 + 3;
                     }
 
-                    // Picks one of the first five ImageType values.
-                    model.imagetype = (ufo.ImageType)random.Next(5);
+                    // Picks one of the ImageType values before MAX.
+                    model.imagetype = (ufo.ImageType)random.Next((int)ufo.ImageType.MAX);
 
                     InstancesUfo.Add(model);
                     TohoTewireisen.Sprite.Characters.ufo usercontrol = new TohoTewireisen.Sprite.Characters.ufo(model);
@@ -298,11 +297,9 @@ namespace TohoTewireisen
             {
                 // While JumpPos is 0 or less, any overlap ends the game. This includes ufos
                 // already counted as hit.
-                bool isHit2 = false;
                 foreach (var ufo in InstancesUfo)
                 {
-                    isHit2 = CollisionHelper.IsHit(ufo.collision, Reisen.collision);
-                    if (isHit2)
+                    if (CollisionHelper.IsHit(ufo.collision, Reisen.collision))
                     {
                         ToBeGameOver();
                         break;
@@ -373,15 +370,14 @@ namespace TohoTewireisen
                     GameOver over = new GameOver(switcher);
                     over.Score = score;
 
-                    uint s1 = (uint)score;
                     // The stored best is N0 invariant text, so AllowThousands and the invariant
                     // culture are needed for "12,345" to parse.
-                    uint s2 = uint.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
-                    if (s1 > s2) 
+                    uint highestScore = uint.Parse(HighScore._highestScore, System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
+                    if (score > highestScore)
                     {
                         // Written back in the same N0 invariant format that the parse above and
                         // the title screen expect.
-                        HighScore._highestScore = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
+                        HighScore._highestScore = score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
                         HighScore.WriteOutHighScore();
                         over.IsNewHighScore = true;
                     }
@@ -413,7 +409,7 @@ namespace TohoTewireisen
 
             // Refreshed every frame in every state, including during the start and game-over
             // waits.
-            ScoreText.Text = string.Format("{0}", score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture));
+            ScoreText.Text = score.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
 
             // time is in hundredths: 12000 shows "2:00.00", and 5999 shows "0:59.99".
             TimeText.Text = string.Format("{0}:{1:00}.{2:00}", time / 6000, (time / 100) % 60, time % 100);
